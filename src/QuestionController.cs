@@ -90,6 +90,9 @@ public class QuestionController : MonoBehaviour
         // EndPhotoChangeIdle.
         chatLogBackButton.GetComponent<EventTrigger>().enabled = false;
 
+        // DisplayExpandedLayout hid the photo in the last window, and ShowWorking looks it up by tag
+        photoPlacementOne.SetActive(true);
+
         //Get the photo properties
         photoProperties = photoPlacementOne.GetComponent<PhotoProperties>();
 
