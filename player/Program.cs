@@ -12,7 +12,7 @@ public static class Program
 {
     public static int Main()
     {
-        Host.FrameSleepMilliseconds = 1;
+        Host.FrameSleepMilliseconds = 16;
         Boot();
         string line;
         while ((line = Console.ReadLine()) != null)

@@ -238,9 +238,10 @@ public static class TimelineScene
     {
         Transform root = p.transform;
 
+        // The photo itself stays out of the group that fades out: the change hides it on its own at the end
+        p.timelinePhoto = Ui.Image("Img_Photo", root, null, 0, 40);
         GameObject current = Ui.Obj("Group_Current", root);
         p.propertiesToFadeOut = current.AddComponent<CanvasGroup>();
-        p.timelinePhoto = Ui.Image("Img_Photo", current.transform, null, 0, 40);
         p.profileAvatar = Ui.Image("Img_Avatar", current.transform, null, -270, 360);
         p.profileUsername = Ui.Text("Txt_Username", current.transform, "", -120, 360);
         p.photoDesciptionText = Ui.Text("Txt_Description", current.transform, "", 0, -300);

@@ -24,5 +24,27 @@ public static class VRMovieScene
         script.levelManager = loading.AddComponent<LevelManager>();
         Button continueButton = Ui.Button("Btn_Continue_Timeline", canvas, script.LoadReadyScene, 0, -400);
         Ui.Set(script, "continueButton", continueButton.gameObject);
+        loading.AddComponent<LoadingClip>().continueButton = continueButton.gameObject;
+    }
+}
+
+/// <summary>
+/// Stands in for the loading screen's animation clip, whose end shows the continue button that Loading hid.
+/// </summary>
+public class LoadingClip : MonoBehaviour
+{
+    public GameObject continueButton;
+    public float clipLength = 2f;
+
+    float playedFor;
+
+    void Update()
+    {
+        playedFor += Time.deltaTime;
+        if (playedFor >= clipLength)
+        {
+            continueButton.SetActive(true);
+            enabled = false;
+        }
     }
 }
