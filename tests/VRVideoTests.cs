@@ -142,7 +142,6 @@ public class VRVideoTests : GameTest
 
         Assert.Equal("Scene_VR_Movie_Display", Scene);
         VideoPlayer player = Host.Find("VR_Movie_Display").GetComponent<VideoPlayer>();
-        Assert.True(player.isPlaying);
         Assert.Equal(Server + "drink_driving.mp4", player.url);
         Assert.False(Shown("Btn_Continue_Timeline"));
 

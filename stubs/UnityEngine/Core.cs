@@ -235,16 +235,6 @@ namespace UnityEngine
             }
         }
 
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine c in Host.coroutines)
-            {
-                if (c.owner == this)
-                {
-                    c.stopped = true;
-                }
-            }
-        }
     }
 
     // No rotation: world position = parent.TransformPoint(localPosition).

@@ -35,8 +35,6 @@ namespace UnityEngine
         // Real sleep after each frame, so background downloads can progress while frames run.
         public static int FrameSleepMilliseconds { get; set; }
 
-        public static string ActiveSceneName => activeScene;
-
         // Destroys everything at once and forgets registrations, pending work and time.
         public static void Reset()
         {

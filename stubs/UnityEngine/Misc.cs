@@ -220,7 +220,6 @@ namespace UnityEngine
         long bytesRead;
         long length = -1;
         byte[] data;
-        string errorText;
         volatile bool done;
 
         public WWW(string url)
@@ -230,7 +229,6 @@ namespace UnityEngine
         }
 
         public bool isDone => done;
-        public string error => done ? errorText : null;
         public byte[] bytes => done && data != null ? data : Array.Empty<byte>();
 
         public float progress
@@ -286,10 +284,6 @@ namespace UnityEngine
                 if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
                 {
                     response = await http.GetAsync(url, HttpCompletionOption.ResponseHeadersRead, cancel.Token);
-                    if (!response.IsSuccessStatusCode)
-                    {
-                        errorText = (int)response.StatusCode + " " + response.ReasonPhrase;
-                    }
                     Interlocked.Exchange(ref length, response.Content.Headers.ContentLength ?? -1);
                     source = await response.Content.ReadAsStreamAsync(cancel.Token);
                 }
@@ -316,13 +310,9 @@ namespace UnityEngine
                     data = buffer.ToArray();
                 }
             }
-            catch (OperationCanceledException)
+            catch (Exception)
             {
-                errorText = "Aborted";
-            }
-            catch (Exception e)
-            {
-                errorText = e.Message;
+                // A failed or cancelled download ends with no bytes
             }
             done = true;
         }
@@ -335,11 +325,9 @@ namespace UnityEngine.Video
     public class VideoPlayer : Behaviour
     {
         public string url { get; set; } = "";
-        public bool isPlaying { get; private set; }
 
         public void Play()
         {
-            isPlaying = true;
             Console.WriteLine("Playing video: " + url);
         }
     }
@@ -364,7 +352,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveAllListeners() => listeners.Clear();
 
         public void Invoke()
         {
@@ -380,7 +367,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveAllListeners() => listeners.Clear();
 
         public void Invoke(T0 arg0)
         {

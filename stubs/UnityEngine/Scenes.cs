@@ -9,7 +9,6 @@ namespace UnityEngine
 
         public bool allowSceneActivation { get; set; } = true;
         public bool isDone => done;
-        public float progress => done ? 1f : ready ? 0.9f : 0f;
     }
 }
 

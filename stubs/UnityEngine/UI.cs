@@ -122,23 +122,7 @@ namespace UnityEngine.EventSystems
 
     public enum EventTriggerType
     {
-        PointerEnter,
-        PointerExit,
-        PointerDown,
-        PointerUp,
-        PointerClick,
-        Drag,
-        Drop,
-        Scroll,
-        UpdateSelected,
-        Select,
-        Deselect,
-        Move,
-        InitializePotentialDrag,
-        BeginDrag,
-        EndDrag,
-        Submit,
-        Cancel
+        PointerClick
     }
 
     // Host.Tap runs the PointerClick entries of an enabled EventTrigger.
