@@ -35,6 +35,10 @@ public abstract class GameTest : IDisposable
 
     protected static void Wait(float seconds) => Host.RunSeconds(seconds);
 
+    protected static GameObject Find(string name) => Host.Find(name);
+
+    protected static bool Shown(string name) => Find(name) != null;
+
     protected static void Tap(string name, int n = 1) => Assert.True(Host.Tap(name, n), "nothing visible is called " + name);
 
     /// <summary>Passes the loading and caution screens and the intro.</summary>

@@ -7,8 +7,6 @@ using Xunit;
 /// </summary>
 public class RippleTests : GameTest
 {
-    static GameObject Find(string name) => Host.Find(name);
-
     /// <summary>Answers yes to the event on the photo, streams and watches its video, and lets the ripple run.</summary>
     static void PlayEvent(string photo)
     {

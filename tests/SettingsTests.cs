@@ -9,8 +9,6 @@ using Xunit;
 /// </summary>
 public class SettingsTests : GameTest
 {
-    static bool Shown(string name) => Host.Find(name) != null;
-
     static TimelineManager Timeline => TimelineManager.INSTANCE;
 
     static bool AllEventsActive => Timeline.checkConsumablesEventActive && Timeline.checkDistractionEventActive

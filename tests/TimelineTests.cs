@@ -6,8 +6,6 @@ using Xunit;
 /// </summary>
 public class TimelineTests : GameTest
 {
-    static GameObject Find(string name) => Host.Find(name);
-
     static string TextOf(string name) => Find(name).GetComponent<UnityEngine.UI.Text>().text;
 
     /// <summary>Opens Tom's drink driving event (Photo_3) and lets its question fade in.</summary>

@@ -31,8 +31,6 @@ public class VRVideoTests : GameTest
         Tap("Btn_Yes");
     }
 
-    static bool Shown(string name) => Host.Find(name) != null;
-
     static void Network(NetworkReachability reachability) => Application.internetReachability = reachability;
 
     /// <summary>Runs frames until the download in flight has ended.</summary>
