@@ -17,9 +17,9 @@ public class LoadPhotoXMLData
     {
         TextAsset photoData = Resources.Load("PhotoData") as TextAsset;
         XmlSerializer serializer = new XmlSerializer(typeof(LoadPhotoXMLData));
-        using (StringReader reader = new StringReader(photoData.text))
-        {
-            return serializer.Deserialize(reader) as LoadPhotoXMLData;
-        }
+        StringReader reader = new StringReader(photoData.text);
+        LoadPhotoXMLData data = serializer.Deserialize(reader) as LoadPhotoXMLData;
+        reader.Close();
+        return data;
     }
 }

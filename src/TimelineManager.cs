@@ -43,13 +43,28 @@ public class TimelineManager : MonoBehaviour
     public void SetTimelineNames()
     {
         CharacterChoices choices = CharacterManager.INSTANCE.characterChoices;
-        string gender = choices.gender == CharacterChoices.Gender.male ? "Male" : "Female";
+        string gender = "Female";
         string summer = "GapYear";
-        string occupation = choices.occupation == CharacterChoices.Occupation.work ? "Work" : "Uni";
+        string occupation = "Uni";
 
+        if (choices.gender == CharacterChoices.Gender.male)
+        {
+            gender = "Male";
+        }
+        if (choices.occupation == CharacterChoices.Occupation.work)
+        {
+            occupation = "Work";
+        }
         if (choices.travel == CharacterChoices.Travel.holiday)
         {
-            summer = choices.personality == CharacterChoices.Personality.adventurous ? "HolidayAdventurous" : "HolidayAmbitious";
+            if (choices.personality == CharacterChoices.Personality.adventurous)
+            {
+                summer = "HolidayAdventurous";
+            }
+            else
+            {
+                summer = "HolidayAmbitious";
+            }
         }
 
         timelinePhotoName = new string[]
