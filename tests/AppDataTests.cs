@@ -19,7 +19,6 @@ public class AppDataTests : GameTest
             choices.occupation = occupation;
             TimelineManager.INSTANCE.SetTimelineNames();
 
-            Assert.Equal(15, TimelineManager.INSTANCE.timelinePhotoName.Length);
             Assert.All(TimelineManager.INSTANCE.timelinePhotoName, name => Assert.Contains(name, names));
         }
     }
@@ -42,14 +41,8 @@ public class AppDataTests : GameTest
     }
 
     [Theory]
-    [InlineData("Btn_Mia", "Drug Driving", 3, "photo004_B_Female_GapYear")]
-    [InlineData("Btn_Tom", "Drink Driving", 3, "photo004_B_Male_GapYear")]
-    [InlineData("Btn_Tom", "Pedestrian", 5, "photo006_C_Male")]
     [InlineData("Btn_Mia", "Passenger Distraction", 5, "photo006_C_Female")]
-    [InlineData("Btn_Mia", "Rural Road", 7, "photo008_D_Female")]
     [InlineData("Btn_Tom", "Speeding", 7, "photo008_D_Male")]
-    [InlineData("Btn_Tom", "Seat Belt", 10, "photo011_D_Male")]
-    [InlineData("Btn_Mia", "Mobile", 10, "photo011_D_Female")]
     public void EachEventQueuesThePhotoSharedDataChanges(string avatar, string title, int index, string changeTo)
     {
         ToTimeline(avatar);

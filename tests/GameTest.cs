@@ -67,4 +67,17 @@ public abstract class GameTest : IDisposable
         Wait(2);
         Assert.Equal("Scene_Timeline", Scene);
     }
+
+    /// <summary>Answers yes to the event on the photo, streams and watches its video, and lets the ripple run.</summary>
+    protected static void PlayEvent(string photo)
+    {
+        Tap(photo);
+        Wait(2);
+        Tap("Btn_Yes");
+        Tap("Btn_Stream");
+        Tap("Btn_Play");
+        Wait(2.5f);
+        Tap("Btn_Continue_Timeline");
+        Wait(40);
+    }
 }

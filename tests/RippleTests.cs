@@ -7,19 +7,6 @@ using Xunit;
 /// </summary>
 public class RippleTests : GameTest
 {
-    /// <summary>Answers yes to the event on the photo, streams and watches its video, and lets the ripple run.</summary>
-    static void PlayEvent(string photo)
-    {
-        Tap(photo);
-        Wait(2);
-        Tap("Btn_Yes");
-        Tap("Btn_Stream");
-        Tap("Btn_Play");
-        Wait(2.5f);
-        Tap("Btn_Continue_Timeline");
-        Wait(40);
-    }
-
     static int PhotoCount => Enumerable.Range(1, 15).Count(k => Find("Photo_" + k) != null);
 
     static void AssertTimeline(int photos, int changed, string name)
@@ -31,12 +18,12 @@ public class RippleTests : GameTest
     }
 
     [Theory]
-    [InlineData("Btn_Tom", 3, 15, 4, "photo004_B_Male_GapYear", 5, 15)]
-    [InlineData("Btn_Mia", 3, 15, 6, "photo006_BC_Female_Tomless", 10, 14)]
-    [InlineData("Btn_Tom", 5, 15, 6, "photo006_C_Male", 3, 15)]
-    [InlineData("Btn_Mia", 7, 8, 8, "photo008_D_Female", 3, 8)]
-    [InlineData("Btn_Tom", 10, 14, 14, "photo014_D_Male", 3, 14)]
-    public void RippleChangesTheTimelineAndKeepsIt(string avatar, int slot, int photos, int changed, string name, int next, int nextPhotos)
+    [InlineData("Btn_Tom", 3, 15, 4, "photo004_B_Male_GapYear", 5, 15, 6, "photo006_C_Male")]
+    [InlineData("Btn_Mia", 3, 15, 6, "photo006_BC_Female_Tomless", 10, 14, 11, "photo011_D_Female")]
+    [InlineData("Btn_Mia", 7, 8, 8, "photo008_D_Female", 3, 8, 4, "photo004_B_Female_GapYear")]
+    [InlineData("Btn_Tom", 10, 14, 14, "photo014_D_Male", 3, 14, 4, "photo004_B_Male_GapYear")]
+    public void RippleChangesTheTimelineAndKeepsIt(string avatar, int slot, int photos, int changed, string name, int next, int nextPhotos,
+        int nextChanged, string nextName)
     {
         ToTimeline(avatar);
         PlayEvent("Photo_" + slot);
@@ -45,6 +32,7 @@ public class RippleTests : GameTest
         // The next visit, after another event, is built as the ripple left it
         PlayEvent("Photo_" + next);
         AssertTimeline(nextPhotos, changed, name);
+        AssertTimeline(nextPhotos, nextChanged, nextName);
         PhotoProperties played = SharedData.INSTANCE.timelinePhoto[slot - 1];
         Assert.True(played.isButterflyEffectEvent);
         Assert.EndsWith(" Ripple Effect", played.snapchatText.text);

@@ -14,17 +14,12 @@ public class SettingsTests : GameTest
     static bool AllEventsActive => Timeline.checkConsumablesEventActive && Timeline.checkDistractionEventActive
         && Timeline.checkRoadSaftyEventActive && Timeline.checkMoreSaftyEventActive;
 
-    /// <summary>Plays Tom's drink driving event as the return from its video does, and lets the ripple run.</summary>
-    static void PlayDrinkDriving()
-    {
-        Timeline.ProcessChoice("Drink Driving", true);
-        Wait(10);
-        Assert.False(Timeline.checkConsumablesEventActive);
-    }
-
     static string SavedChoices => File.ReadAllText(Application.persistentDataPath + "/SavedData/CharacterChoices.binary");
 
-    /// <summary>On a start menu visited before: picks a character, then taps a button of the settings menu.</summary>
+    /// <summary>
+    /// On a start menu visited before: picks a character, then taps a button of the settings menu. The pick must be
+    /// dropped before the reloaded start menu starts, as its own start-up drops it too.
+    /// </summary>
     static void PickThenTapInSettings(string avatar, string button)
     {
         Wait(3);
@@ -35,9 +30,9 @@ public class SettingsTests : GameTest
         Assert.NotEqual(CharacterChoices.Gender.unselected, CharacterManager.INSTANCE.characterChoices.gender);
         Tap("Btn_Settings");
         Tap(button);
-        Wait(1);
         Assert.Equal(CharacterChoices.Gender.unselected, CharacterManager.INSTANCE.characterChoices.gender);
         Assert.Contains("<gender>unselected</gender>", SavedChoices);
+        Wait(1);
     }
 
     [Fact]
@@ -85,7 +80,7 @@ public class SettingsTests : GameTest
     {
         ToTimeline();
         string[] baseNames = (string[])Timeline.timelinePhotoName.Clone();
-        PlayDrinkDriving();
+        PlayEvent("Photo_3");
         Tap("Btn_Settings");
         Assert.True(Shown("Window_Timeline_Settings"));
         Assert.False(Shown("Window_Default_Settings"));
@@ -103,7 +98,7 @@ public class SettingsTests : GameTest
     public void TimelineResetButtonOpensTheResetConfirmation()
     {
         ToTimeline();
-        PlayDrinkDriving();
+        PlayEvent("Photo_3");
         Tap("Btn_Reset_Timeline");
         Assert.True(Shown("Reset_Timeline_Confirm_Canvas"));
         Tap("Btn_Confirm_No");
@@ -114,13 +109,14 @@ public class SettingsTests : GameTest
     public void BackToCharacterSelectResetsTheTimeline()
     {
         ToTimeline();
-        PlayDrinkDriving();
+        PlayEvent("Photo_3");
         Tap("Btn_Settings");
         Tap("Btn_Character_Select");
         Tap("Btn_Confirm_Yes");
+        // Before the character select starts, as its own start-up resets the events too
+        Assert.True(AllEventsActive);
         Wait(1);
         Assert.Equal("Scene_Character_Select", Scene);
-        Assert.True(AllEventsActive);
 
         // There the menu's character select drops a new pick
         PickThenTapInSettings("Btn_Mia", "Btn_Character_Select");
@@ -131,6 +127,7 @@ public class SettingsTests : GameTest
     public void QuitOffersTheOtherCharacterThenQuitsAndTheStartMenuResetsTheGame()
     {
         ToTimeline("Btn_Tom");
+        PlayEvent("Photo_3");
         Tap("Btn_Settings");
         Tap("Btn_Quit");
         Assert.Equal("Play as Mia", Host.Find("Txt_Play_As").GetComponent<Text>().text);
@@ -138,9 +135,11 @@ public class SettingsTests : GameTest
         Tap("Btn_Confirm_Yes");
         Assert.False(Shown("Quit_Timeline_Confirm_Canvas_One"));
         Tap("Btn_Confirm_Yes");
+        // Before the start menu starts, as its own start-up resets these too
+        Assert.True(Timeline.firstTimeOpeningTimeline);
+        Assert.True(AllEventsActive);
         Wait(1);
         Assert.Equal("Scene_Start_Menu", Scene);
-        Assert.True(Timeline.firstTimeOpeningTimeline);
 
         // The start menu's own quit drops a new pick
         PickThenTapInSettings("Btn_Tom", "Btn_Quit");

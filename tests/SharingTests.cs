@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Facebook.Unity;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -53,8 +54,9 @@ public class SharingTests : GameTest, IDisposable
     public void TweetAddressCarriesTheEscapedDescriptionAndLink()
     {
         TapInSettings("Btn_Share_Twitter");
-        Assert.Contains("Open URL: http://twitter.com/intent/tweet?text=I+explored+my+timeline+%26+its+VR+events+in+the+app."
-            + "%0AVisit+%0Ahttps%3A%2F%2Fwww.sharing.example\n", output.ToString().Replace("\r", ""));
+        Assert.Contains("Open URL: http://twitter.com/intent/tweet?text="
+            + WWW.EscapeURL("I explored my timeline & its VR events in the app.\nVisit \nhttps://www.sharing.example") + "\n",
+            output.ToString().Replace("\r", ""));
     }
 
     [Fact]

@@ -97,10 +97,11 @@ public class StartMenuTests : GameTest
         Assert.Contains("Btn_Mia", ScreenText);
         Assert.DoesNotContain("Btn_Answer_A", ScreenText);
         Tap("Btn_Back");
+        // Before the start menu starts, as its own start-up drops the gender too
+        Assert.Equal(CharacterChoices.Gender.unselected, CharacterManager.INSTANCE.characterChoices.gender);
         Wait(0.2f);
         Assert.Equal("Scene_Start_Menu", Scene);
         Assert.Contains("Txt_Loading", ScreenText);
-        Assert.Equal(CharacterChoices.Gender.unselected, Saved().gender);
     }
 
     [Fact]
