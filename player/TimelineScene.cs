@@ -279,7 +279,6 @@ public static class TimelineScene
         GameObject edge = Ui.Obj(name, parent, x);
         Collider collider = edge.AddComponent<Collider>();
         collider.size = new Vector3(20, Screen.height, 1);
-        collider.isTrigger = true;
         Ui.Set(edge.AddComponent<CollisionScript>(), "isLeftCollider", isLeft);
     }
 }

@@ -59,8 +59,6 @@ namespace DG.Tweening
     {
         static float Lerp(float a, float b, float k) => a + (b - a) * k;
         static Vector3 Lerp(Vector3 a, Vector3 b, float k) => a + (b - a) * k;
-        static float Snap(float v, bool snapping) => snapping ? (float)Math.Round(v) : v;
-        static Vector3 Snap(Vector3 v, bool snapping) => new Vector3(Snap(v.x, snapping), Snap(v.y, snapping), Snap(v.z, snapping));
 
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
         {
@@ -79,7 +77,7 @@ namespace DG.Tweening
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
-            return Tweener.Create(target, () => target.position, v => target.position = Snap(v, snapping), endValue, duration, Lerp);
+            return Tweener.Create(target, () => target.position, v => target.position = v, endValue, duration, Lerp);
         }
 
         public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
@@ -87,27 +85,27 @@ namespace DG.Tweening
             return Tweener.Create(target, () => target.position.x, v =>
             {
                 Vector3 p = target.position;
-                p.x = Snap(v, snapping);
+                p.x = v;
                 target.position = p;
             }, endValue, duration, Lerp);
         }
 
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOMoveY(this Transform target, float endValue, float duration)
         {
             return Tweener.Create(target, () => target.position.y, v =>
             {
                 Vector3 p = target.position;
-                p.y = Snap(v, snapping);
+                p.y = v;
                 target.position = p;
             }, endValue, duration, Lerp);
         }
 
-        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
         {
             return Tweener.Create(target, () => target.localPosition.x, v =>
             {
                 Vector3 p = target.localPosition;
-                p.x = Snap(v, snapping);
+                p.x = v;
                 target.localPosition = p;
             }, endValue, duration, Lerp);
         }

@@ -36,8 +36,6 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) => !IsNull(o);
 
-        public override string ToString() => name + " (" + GetType().FullName + ")";
-
         public static Object Instantiate(Object original) => Host.InstantiatePrefab(original, null);
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Host.InstantiatePrefab(original, position);
@@ -173,12 +171,6 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go.transform;
 
-        public string tag
-        {
-            get => go.tag;
-            set => go.tag = value;
-        }
-
         public override string name
         {
             get => go.name;
@@ -186,7 +178,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
     }
 
     public class Behaviour : Component
@@ -248,7 +239,7 @@ namespace UnityEngine
         }
 
         public Vector3 localPosition { get; set; }
-        public Vector3 localScale { get; set; } = Vector3.one;
+        public Vector3 localScale { get; set; } = new Vector3(1f, 1f, 1f);
 
         public Vector3 position
         {
@@ -269,11 +260,7 @@ namespace UnityEngine
             }
         }
 
-        public Transform parent
-        {
-            get => parentTransform;
-            set => SetParent(value);
-        }
+        public Transform parent => parentTransform;
 
         internal Transform root => (object)parentTransform == null ? this : parentTransform.root;
 
@@ -333,7 +320,7 @@ namespace UnityEngine
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 s = lossyScale, d = p - position;
-            return new Vector3(s.x == 0f ? 0f : d.x / s.x, s.y == 0f ? 0f : d.y / s.y, s.z == 0f ? 0f : d.z / s.z);
+            return new Vector3(d.x / s.x, d.y / s.y, d.z / s.z);
         }
     }
 
@@ -349,14 +336,10 @@ namespace UnityEngine
             set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
 
-        public Vector3 anchoredPosition3D
-        {
-            get => localPosition;
-            set => localPosition = value;
-        }
+        public Vector3 anchoredPosition3D => localPosition;
 
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
+        public Vector2 pivot { get; } = new Vector2(0.5f, 0.5f);
+        public Rect rect => new Rect(sizeDelta.x, sizeDelta.y);
     }
 }

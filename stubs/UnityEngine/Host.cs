@@ -65,7 +65,6 @@ namespace UnityEngine
             pendingLoad = null;
             pendingOperation = null;
             activeScene = "";
-            Time.time = 0f;
             Time.frameCount = 0;
         }
 
@@ -124,7 +123,6 @@ namespace UnityEngine
         public static void RunFrame()
         {
             Time.frameCount++;
-            Time.time += Time.deltaTime;
 
             GameObject tap = tapTarget;
             tapTarget = null;
@@ -266,7 +264,7 @@ namespace UnityEngine
             List<EventTrigger.Entry> entries = new List<EventTrigger.Entry>();
             foreach (EventTrigger trigger in go.GetComponents<EventTrigger>())
             {
-                if (trigger.enabled && trigger.triggers != null)
+                if (trigger.enabled)
                 {
                     entries.AddRange(trigger.triggers.FindAll(e => e.eventID == EventTriggerType.PointerClick));
                 }
@@ -277,11 +275,11 @@ namespace UnityEngine
             }
             foreach (IPointerClickHandler h in handlers)
             {
-                h.OnPointerClick(new PointerEventData(null));
+                h.OnPointerClick(new PointerEventData());
             }
             foreach (EventTrigger.Entry e in entries)
             {
-                e.callback?.Invoke(new PointerEventData(null));
+                e.callback.Invoke(new PointerEventData());
             }
         }
 
@@ -398,10 +396,6 @@ namespace UnityEngine
 
         internal static void RequestLoad(string name, AsyncOperation op)
         {
-            if (!scenes.ContainsKey(name))
-            {
-                throw new InvalidOperationException("Scene '" + name + "' is not registered with Host.RegisterScene.");
-            }
             pendingLoad = name;
             pendingOperation = op;
         }
@@ -449,10 +443,7 @@ namespace UnityEngine
 
         internal static Object InstantiatePrefab(Object original, Vector3? position)
         {
-            if (!(original is Prefab prefab))
-            {
-                throw new ArgumentException("Instantiate: only a prefab returned by Resources.Load can be instantiated here.");
-            }
+            Prefab prefab = (Prefab)original;
             GameObject root = null;
             Build(() =>
             {

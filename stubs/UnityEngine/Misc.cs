@@ -12,7 +12,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => 1f / 60f;
-        public static float time { get; internal set; }
         public static int frameCount { get; internal set; }
     }
 
@@ -90,7 +89,7 @@ namespace UnityEngine
         public Sprite(string name, float width, float height)
         {
             this.name = name;
-            rect = new Rect(0f, 0f, width, height);
+            rect = new Rect(width, height);
         }
 
         public Rect rect { get; }
@@ -148,7 +147,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public Vector3 size { get; set; }
-        public bool isTrigger { get; set; }
 
         internal bool Overlaps(Collider other)
         {
@@ -175,37 +173,24 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-
         public HeaderAttribute(string header)
         {
-            this.header = header;
         }
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class SpaceAttribute : Attribute
     {
-        public readonly float height;
-
-        public SpaceAttribute() : this(8f)
-        {
-        }
-
         public SpaceAttribute(float height)
         {
-            this.height = height;
         }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0;
-
         public RequireComponent(Type requiredComponent)
         {
-            m_Type0 = requiredComponent;
         }
     }
 
@@ -250,15 +235,14 @@ namespace UnityEngine
 
         static string MapUrl(string url)
         {
-            string best = null;
-            foreach (KeyValuePair<string, string> pair in urlMap ?? new Dictionary<string, string>())
+            foreach (KeyValuePair<string, string> pair in urlMap)
             {
-                if (url.StartsWith(pair.Key, StringComparison.Ordinal) && (best == null || pair.Key.Length > best.Length))
+                if (url.StartsWith(pair.Key, StringComparison.Ordinal))
                 {
-                    best = pair.Key;
+                    return pair.Value + url.Substring(pair.Key.Length);
                 }
             }
-            return best == null ? url : urlMap[best] + url.Substring(best.Length);
+            return url;
         }
 
         static Dictionary<string, string> ParseMap(string text)

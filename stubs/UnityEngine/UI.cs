@@ -80,7 +80,7 @@ namespace UnityEngine.UI
         {
         }
 
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
     }
 
     public class ScrollRect : Behaviour
@@ -93,31 +93,17 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.EventSystems
 {
-    public interface IEventSystemHandler
-    {
-    }
-
-    public interface IPointerClickHandler : IEventSystemHandler
+    public interface IPointerClickHandler
     {
         void OnPointerClick(PointerEventData eventData);
     }
 
-    public class EventSystem : MonoBehaviour
-    {
-    }
-
     public class BaseEventData
     {
-        public BaseEventData(EventSystem eventSystem)
-        {
-        }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
-        {
-        }
     }
 
     public enum EventTriggerType
@@ -138,6 +124,6 @@ namespace UnityEngine.EventSystems
             public TriggerEvent callback = new TriggerEvent();
         }
 
-        public List<Entry> triggers { get; set; } = new List<Entry>();
+        public List<Entry> triggers { get; } = new List<Entry>();
     }
 }
