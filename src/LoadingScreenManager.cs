@@ -12,12 +12,20 @@ using UnityEngine;
             loadingAnimationController.SetBool("finishedLoading", true);
             cautionAnimationController.SetBool("appLoaded", true);
         }
+        void Update()
+        {
+            if (cautionAnimationController && cautionAnimationController.GetBool("continuePressed"))
+            {
+                ContinuePressed();
+            }
+        }
+
         public void ContinuePressed()
         {
             cautionAnimationController.SetBool("continuePressed", true);
 
-            // The caution object is destroyed only once its fade-out state is playing, so a press
-            // made earlier only sets the flag.
+            // The caution object is destroyed only once its fade-out state is playing. The animator
+            // takes up the flag on a later frame, so Update calls this again until it does.
             if (cautionAnimationController.GetCurrentAnimatorStateInfo(0).IsName("Anim_Continue_Fade_Out"))
             {
                 Destroy(cautionAnimationController.gameObject);

@@ -646,12 +646,13 @@ public class QuestionController : MonoBehaviour
     {
         string vrFilename = photoPlacementOne.GetComponent<PhotoProperties>().vrFileName + "_1440.mp4";
 
-        // The finished bytes are written only if a network is still reachable when the loop ends.
-        // Otherwise the result is treated as a failed download and cancelled.
+        // The finished bytes are written only if the download ended without an error and a network
+        // is still reachable when the loop ends. Otherwise the result is treated as a failed
+        // download and cancelled.
         switch (Application.internetReachability)
         {
-            case NetworkReachability.ReachableViaLocalAreaNetwork:
-            case NetworkReachability.ReachableViaCarrierDataNetwork:
+            case NetworkReachability.ReachableViaLocalAreaNetwork when string.IsNullOrEmpty(videoURL.error):
+            case NetworkReachability.ReachableViaCarrierDataNetwork when string.IsNullOrEmpty(videoURL.error):
                 // Writes to persistentDataPath/SavedData, the same path that GoToVRScene,
                 // CheckForFile and DeleteVideo look in.
                 File.WriteAllBytes(Application.persistentDataPath + "/SavedData/" + vrFilename, videoURL.bytes);
@@ -659,6 +660,7 @@ public class QuestionController : MonoBehaviour
                 progressBar.gameObject.SetActive(false);
                 // Cleared so a later CancelVideoDownload sees no active download and does not
                 // delete the file just saved.
+                videoURL.Dispose();
                 videoURL = null;
 
                 SetupPlayButton();

@@ -541,14 +541,14 @@ public class SharedData : MonoBehaviour
         {
             // Set the timeline sizes depending on if the has butterfly effect occured or not
             Debug.Log("There are 15 photos within the timeline.");
-            // Only index 3 is null-checked. Index 4 is dereferenced whenever index 3 does not
+            // Only index 3 is null-checked. Index 5 is dereferenced whenever index 3 does not
             // contain "photo004_B".
             if (timelineManager.timelinePhotoName[3] != null)
             {
                 Debug.Log("There is a value found in the third photo");
                 // Either of these names shows that an earlier choice already widened the timeline,
                 // so the wider scroller is restored.
-                if (timelineManager.timelinePhotoName[3].Contains("photo004_B") || timelineManager.timelinePhotoName[4].Contains("photo006_C"))
+                if (timelineManager.timelinePhotoName[3].Contains("photo004_B") || timelineManager.timelinePhotoName[5].Contains("photo006_C"))
                 {
                     Debug.Log("This returns as true");
                     // Set the scroller
@@ -1160,7 +1160,10 @@ public class SharedData : MonoBehaviour
                 AssignActiveValues(timelineManager.timelinePhotoName[11], timelinePhoto[11]);
                 AssignActiveValues(timelineManager.timelinePhotoName[12], timelinePhoto[12]);
                 AssignActiveValues(timelineManager.timelinePhotoName[13], timelinePhoto[13]);
-                AssignActiveValues(timelineManager.timelinePhotoName[14], timelinePhoto[14]);
+                if (timelinePhoto[14] != null)
+                {
+                    AssignActiveValues(timelineManager.timelinePhotoName[14], timelinePhoto[14]);
+                }
             }
             else if (selectedYes == true)
             {
@@ -1198,8 +1201,7 @@ public class SharedData : MonoBehaviour
                 // The first photo doesn't have this bit, so we need to keep away from it
                 if (timelinePhoto[14] != null)
                 {
-                    // On shorter timelines timelinePhoto[14] is null, hence the guard. The
-                    // matching male branch above has no such guard and expects all 15 photos.
+                    // On shorter timelines timelinePhoto[14] is null, hence the guard.
                     AssignActiveValues(timelineManager.timelinePhotoName[14], timelinePhoto[14]);
                 }
             }

@@ -30,7 +30,7 @@ public class StartScreen : MonoBehaviour {
     {
         //setting the layout of the button to off screen
         //using DG.tweening to move it onto the screen
-        continueButton.GetComponent<RectTransform>().DOMoveX(continueButton.GetComponent<RectTransform>().localPosition.x, 0, false);
+        continueButton.GetComponent<RectTransform>().DOLocalMoveX(continueButton.GetComponent<RectTransform>().localPosition.x, 0, false);
 
         //check to see if the game object exists if not populate game object to check misc variables
         if (miscVariables == null)

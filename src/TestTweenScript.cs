@@ -29,16 +29,15 @@ public class TestTweenScript : MonoBehaviour {
         disableSceen.SetActive(true);
         fadeInImage.alpha = 0;
 
-        // Durations are scaled by the frame time of the call, so 0.45 at 60 fps gives about 0.0075
-        // s, which is close to an instant change and varies with frame rate.
-        avatarToFade.DOFade(0, generalTweenSpeed * Time.deltaTime);
+        // Durations are in seconds, so the move, scale and fades take generalTweenSpeed (0.45 s).
+        avatarToFade.DOFade(0, generalTweenSpeed);
  
         // Only the move tween drives the next step; the scale and fade tweens below are assumed to
         // finish alongside it.
-        this.gameObject.GetComponent<RectTransform>().DOMove(posToGoTo.transform.position, generalTweenSpeed * Time.deltaTime, false).OnComplete(MoveAvatarToPosistion);
+        this.gameObject.GetComponent<RectTransform>().DOMove(posToGoTo.transform.position, generalTweenSpeed, false).OnComplete(MoveAvatarToPosistion);
 
-        this.gameObject.GetComponent<RectTransform>().DOScale(new Vector3(avatarScale, avatarScale, avatarScale), generalTweenSpeed * Time.deltaTime);
-        contentToFade.DOFade(0, generalTweenSpeed * Time.deltaTime);
+        this.gameObject.GetComponent<RectTransform>().DOScale(new Vector3(avatarScale, avatarScale, avatarScale), generalTweenSpeed);
+        contentToFade.DOFade(0, generalTweenSpeed);
     }
 
     /// <summary>
@@ -63,8 +62,8 @@ public class TestTweenScript : MonoBehaviour {
 
         // The old avatar fades out while the new image fades in, and FadeInAvatar runs only when
         // the fade-in ends.
-        selectedAvatar.DOFade(0, avatarChangingSpeed * Time.deltaTime);
-        fadeInImage.DOFade(1, avatarChangingSpeed * Time.deltaTime).OnComplete(FadeInAvatar);
+        selectedAvatar.DOFade(0, avatarChangingSpeed);
+        fadeInImage.DOFade(1, avatarChangingSpeed).OnComplete(FadeInAvatar);
 
         // Activated after the tween starts; the fade still applies because alpha lives on the
         // CanvasGroup.

@@ -68,8 +68,8 @@ public abstract class GameTest : IDisposable
         Assert.Equal("Scene_Timeline", Scene);
     }
 
-    /// <summary>Answers yes to the event on the photo, streams and watches its video, and lets the ripple run.</summary>
-    protected static void PlayEvent(string photo)
+    /// <summary>Answers yes to the event on the photo, streams and watches its video, and lets the ripple run that long.</summary>
+    protected static void PlayEvent(string photo, float ripple = 40)
     {
         Tap(photo);
         Wait(2);
@@ -78,6 +78,6 @@ public abstract class GameTest : IDisposable
         Tap("Btn_Play");
         Wait(2.5f);
         Tap("Btn_Continue_Timeline");
-        Wait(40);
+        Wait(ripple);
     }
 }

@@ -39,6 +39,25 @@ public class RippleTests : GameTest
     }
 
     [Fact]
+    public void PlayedDistractionKeepsTheWiderTimelineNextVisit()
+    {
+        ToTimeline();
+        PlayEvent("Photo_5");
+        PlayEvent("Photo_7", 0.1f);
+        Assert.Equal(10967, SharedData.INSTANCE.scrollerLength.sizeDelta.x);
+    }
+
+    [Fact]
+    public void RoadSafetyDeclinedOnTheShorterTimeline()
+    {
+        ToTimeline();
+        PlayEvent("Photo_10");
+        PlayEvent("Photo_3");
+        TimelineManager.INSTANCE.ProcessChoice("Speeding", false);
+        Assert.Equal("photo007_ABC_Male_Continue", SharedData.INSTANCE.timelinePhoto[6].timelineName);
+    }
+
+    [Fact]
     public void RipplePhotoShowsItsChatThenChanges()
     {
         ToTimeline();

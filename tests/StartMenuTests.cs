@@ -59,7 +59,11 @@ public class StartMenuTests : GameTest
     {
         ToAvatars();
         Tap("Btn_Mia");
-        Wait(0.5f);
+        // The avatar moves for 0.45 s, then fades into the chosen image for 0.2 s, with taps blocked
+        Wait(0.55f);
+        Assert.True(Shown("Img_Disable_Screen"));
+        Wait(0.45f);
+        Assert.False(Shown("Img_Disable_Screen"));
         Assert.Contains("Img_Chosen_Mia", ScreenText);
         Assert.DoesNotContain("Btn_Tom", ScreenText);
         Assert.Contains("Txt_Question \"After school", ScreenText);
@@ -71,7 +75,7 @@ public class StartMenuTests : GameTest
     {
         ToAvatars();
         Tap("Btn_Tom");
-        Wait(0.5f);
+        Wait(1);
         Answer("bbbbb");
         CharacterChoices saved = Saved();
         Assert.Equal(CharacterChoices.Gender.male, saved.gender);
@@ -88,7 +92,7 @@ public class StartMenuTests : GameTest
     {
         ToAvatars();
         Tap("Btn_Tom");
-        Wait(0.5f);
+        Wait(1);
         Answer("ab");
         Tap("Btn_Back");
         Assert.Contains("Txt_Question \"Are you adventurous", ScreenText);
@@ -109,7 +113,7 @@ public class StartMenuTests : GameTest
     {
         ToAvatars();
         Tap("Btn_Mia");
-        Wait(0.5f);
+        Wait(1);
         Answer("aaaaa");
         Assert.Contains("Btn_Explore_Timeline <button> (alpha 0.00)", ScreenText);
         Tap("Btn_Explore_Timeline");
@@ -133,7 +137,7 @@ public class StartMenuTests : GameTest
         choices.chances = CharacterChoices.Chances.cautious;
         choices.social = CharacterChoices.Social.friends;
         Tap("Btn_Tom");
-        Wait(0.5f);
+        Wait(1);
         Answer("aaaaa");
         CharacterChoices saved = Saved();
         Assert.Equal(CharacterChoices.Travel.travelling, saved.travel);

@@ -57,6 +57,18 @@ public class VRVideoTests : GameTest
     }
 
     [Fact]
+    public void VideoMissingOnTheServerIsNotSaved()
+    {
+        WWW.urlMap[Server] = new Uri(dataPath + "/").AbsoluteUri;
+        Tap("Btn_Download");
+        FinishDownload();
+
+        Assert.True(Shown("Window_Download_Error"));
+        Assert.False(Shown("Btn_Play"));
+        Assert.False(File.Exists(Saved));
+    }
+
+    [Fact]
     public void MobileDataAsksFirst()
     {
         Network(NetworkReachability.ReachableViaCarrierDataNetwork);

@@ -100,7 +100,7 @@ namespace DG.Tweening
             }, endValue, duration, Lerp);
         }
 
-        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
+        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
         {
             return Tweener.Create(target, () => target.localPosition.x, v =>
             {

@@ -119,7 +119,7 @@ namespace UnityEngine
 
         public static void RunSeconds(float s) => RunFrames((int)Math.Round(s * 60f));
 
-        // One frame: input, Start, Update, coroutines, triggers, then end of frame (destroys, scene load).
+        // One frame: input, Start, Update, coroutines, animators, triggers, then end of frame (destroys, scene load).
         public static void RunFrame()
         {
             Time.frameCount++;
@@ -161,6 +161,17 @@ namespace UnityEngine
                 Step(c);
             }
             coroutines.RemoveAll(c => c.stopped);
+
+            foreach (GameObject go in allObjects.ToArray())
+            {
+                foreach (Animator animator in go.GetComponents<Animator>())
+                {
+                    if (animator.isActiveAndEnabled)
+                    {
+                        animator.Advance();
+                    }
+                }
+            }
 
             RunTriggers();
 

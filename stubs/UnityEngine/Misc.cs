@@ -112,7 +112,8 @@ namespace UnityEngine
         public bool IsName(string name) => stateName == name;
     }
 
-    // The current state is the last added state whose required bools are all true.
+    // The current state is the last added state whose required bools are all true. As in Unity, it is taken up once a
+    // frame after Update, so a SetBool shows in the state on a later frame.
     public class Animator : Behaviour
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
@@ -127,19 +128,19 @@ namespace UnityEngine
         // Host-facing: declares a state and the bools that lead to it.
         public void AddState(string stateName, params string[] requiredBools) => states.Add((stateName, requiredBools));
 
-        public string currentStateName
+        public string currentStateName { get; private set; } = "";
+
+        internal void Advance()
         {
-            get
+            for (int i = states.Count - 1; i >= 0; i--)
             {
-                for (int i = states.Count - 1; i >= 0; i--)
+                if (Array.TrueForAll(states[i].required, GetBool))
                 {
-                    if (Array.TrueForAll(states[i].required, GetBool))
-                    {
-                        return states[i].name;
-                    }
+                    currentStateName = states[i].name;
+                    return;
                 }
-                return "";
             }
+            currentStateName = "";
         }
     }
 
@@ -214,6 +215,7 @@ namespace UnityEngine
         }
 
         public bool isDone => done;
+        public string error { get; private set; }
         public byte[] bytes => done && data != null ? data : Array.Empty<byte>();
 
         public float progress
@@ -269,6 +271,10 @@ namespace UnityEngine
                 {
                     response = await http.GetAsync(url, HttpCompletionOption.ResponseHeadersRead, cancel.Token);
                     Interlocked.Exchange(ref length, response.Content.Headers.ContentLength ?? -1);
+                    if (!response.IsSuccessStatusCode)
+                    {
+                        error = (int)response.StatusCode + " " + response.ReasonPhrase;
+                    }
                     source = await response.Content.ReadAsStreamAsync(cancel.Token);
                 }
                 else if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
@@ -294,9 +300,10 @@ namespace UnityEngine
                     data = buffer.ToArray();
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 // A failed or cancelled download ends with no bytes
+                error = e.Message;
             }
             done = true;
         }
