@@ -228,10 +228,10 @@ public class ChoicesManager : MonoBehaviour {
             tomText.SetActive(false);
             amendedInstructionSelection.SetActive(true);
 
-            Color temp  = amendedExploreTimelineButton.GetComponent<Image>().color;
+            Color buttonColor = amendedExploreTimelineButton.GetComponent<Image>().color;
             // Alpha starts at 0 so the DOFade in AmmendDisplayButton has something to fade from.
-            temp.a = 0f;
-            amendedExploreTimelineButton.GetComponent<Image>().color = temp;
+            buttonColor.a = 0f;
+            amendedExploreTimelineButton.GetComponent<Image>().color = buttonColor;
 
             currentWaitTime = 0.0f;
 

@@ -409,8 +409,8 @@ public class PhotoProperties : MonoBehaviour {
             yield return null;
         }
 
-        PhotoSelection photoSelecteion = this.gameObject.GetComponent<PhotoSelection>();
-        photoSelecteion.photoInteractable = true;
+        PhotoSelection photoSelected = this.gameObject.GetComponent<PhotoSelection>();
+        photoSelected.photoInteractable = true;
         yield return null;
     }
 

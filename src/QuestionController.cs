@@ -327,16 +327,16 @@ public class QuestionController : MonoBehaviour
     /// </summary>
     public void GotoCorrectAnswer()
     {
-        PhotoProperties photoClass = photoPlacementOne.GetComponent<PhotoProperties>();
+        PhotoProperties photoProper = photoPlacementOne.GetComponent<PhotoProperties>();
         CorrectChoice correctWindow = correctAnswerWindow.GetComponent<CorrectChoice>();
 
         correctAnswerWindow.SetActive(true);
 
-        correctWindow.vrEventDescription.text = photoClass.photoClass.vrEventRightAnswer;
-        correctWindow.vrEventTitle.text = photoClass.photoClass.title;
+        correctWindow.vrEventDescription.text = photoProper.photoClass.vrEventRightAnswer;
+        correctWindow.vrEventTitle.text = photoProper.photoClass.title;
         // vrEventActionButton is an index into TimelineManager's eventActionButtons and must be in
         // range.
-        correctWindow.actionButtonText.sprite = TimelineManager.INSTANCE.eventActionButtons[photoClass.photoClass.vrEventActionButton];
+        correctWindow.actionButtonText.sprite = TimelineManager.INSTANCE.eventActionButtons[photoProper.photoClass.vrEventActionButton];
     }
 
     /// <summary>
@@ -344,14 +344,14 @@ public class QuestionController : MonoBehaviour
     /// </summary>
     public void GotoWrongAnswer()
     {
-        PhotoProperties photoClass = photoPlacementOne.GetComponent<PhotoProperties>();
+        PhotoProperties photoProper = photoPlacementOne.GetComponent<PhotoProperties>();
 
         //Check frile URL
         TimelineManager.INSTANCE.vrVideoTitle = photoPlacementOne.GetComponent<PhotoProperties>().vrFileName;
 
         // Runs before CheckForFile, which decides between the play button and the download/stream
         // buttons.
-        photoClass.ChosenVREvent();
+        photoProper.ChosenVREvent();
 
         //Check if file has been downloaded
         CheckForFile();

@@ -166,25 +166,25 @@ public class ScrollRectEnsureVisible : MonoBehaviour
         AnimationController animationController = gameObject.GetComponent<AnimationController>();
         // currentComponent has to be set before this runs; it is cleared at the end so the
         // timeline can be tapped again.
-        PhotoProperties testProperties = animationController.currentComponent.GetComponent<PhotoProperties>();
+        PhotoProperties selectedPhoto = animationController.currentComponent.GetComponent<PhotoProperties>();
         go.SetActive(true);
         goQuestionController.Init();
 
         // Needs an object tagged TempWorkAround with a PhotoProperties component in the scene.
-        PhotoProperties temp = GameObject.FindGameObjectWithTag("TempWorkAround").GetComponent<PhotoProperties>();
+        PhotoProperties enlargedPhoto = GameObject.FindGameObjectWithTag("TempWorkAround").GetComponent<PhotoProperties>();
 
         // A photo that has been switched shows its switched values instead of its current timeline
         // ones.
-        if (testProperties.switchedTimelinePhoto != null)
+        if (selectedPhoto.switchedTimelinePhoto != null)
         {
-            temp.AssignPhotoValues(testProperties.photoPropertiesToSwitchTo, testProperties.isVREvent, testProperties.isButterflyEffectEvent, 
-                testProperties.switchedTimelinePhoto, testProperties.snapchatText.text, testProperties.switchedPhotoDescription, testProperties.switchedLikesValue, 
-                testProperties.profileUsername.text, testProperties.vrFileSize, testProperties.photoPropertiesToChangeTo);
+            enlargedPhoto.AssignPhotoValues(selectedPhoto.photoPropertiesToSwitchTo, selectedPhoto.isVREvent, selectedPhoto.isButterflyEffectEvent, 
+                selectedPhoto.switchedTimelinePhoto, selectedPhoto.snapchatText.text, selectedPhoto.switchedPhotoDescription, selectedPhoto.switchedLikesValue, 
+                selectedPhoto.profileUsername.text, selectedPhoto.vrFileSize, selectedPhoto.photoPropertiesToChangeTo);
         }
         else
         {
-            temp.AssignPhotoValues(testProperties.timelineName, testProperties.isVREvent, testProperties.isButterflyEffectEvent, testProperties.timelinePhoto.sprite, testProperties.snapchatText.text,
-                testProperties.textPhotoDescription.text, testProperties.likesText.text, testProperties.profileUsername.text, testProperties.vrFileSize, testProperties.photoPropertiesToChangeTo);
+            enlargedPhoto.AssignPhotoValues(selectedPhoto.timelineName, selectedPhoto.isVREvent, selectedPhoto.isButterflyEffectEvent, selectedPhoto.timelinePhoto.sprite, selectedPhoto.snapchatText.text,
+                selectedPhoto.textPhotoDescription.text, selectedPhoto.likesText.text, selectedPhoto.profileUsername.text, selectedPhoto.vrFileSize, selectedPhoto.photoPropertiesToChangeTo);
         }
 
         goQuestionController.SetUpSelectedVREventTitle();

@@ -100,7 +100,7 @@ public class VRGalleryManager : MonoBehaviour
 
     public void GenerateVRGallery()
     {
-        GameObject gos;
+        GameObject scroller;
         int x = 0;
         // Reloads from disk so unlocks saved since Awake are shown.
         Load();
@@ -108,28 +108,28 @@ public class VRGalleryManager : MonoBehaviour
 
         if(GameObject.FindGameObjectWithTag("VRGalleryScroller"))
         {
-            gos = GameObject.FindGameObjectWithTag("VRGalleryScroller");
+            scroller = GameObject.FindGameObjectWithTag("VRGalleryScroller");
             LoadPhotoXMLData myPhotoData = LoadPhotoXMLData.Load();
 
             // Only builds the icons when the scroller has no children, so calling this again does
             // not add duplicates.
-            if(gos.transform.childCount == 0)
+            if(scroller.transform.childCount == 0)
             {
-                foreach(Photo child in myPhotoData.photoProperties)
+                foreach(Photo photo in myPhotoData.photoProperties)
                 {
-                    if(child.vrEvent == "true")
+                    if(photo.vrEvent == "true")
                     {
                         GameObject vrGalleryClone = Instantiate(Resources.Load("Prefabs/UI/Settings/Img_VR_Galler_Placeholder"), Vector3.zero, Quaternion.identity) as GameObject;
                         VRVideoProperties vrScript = vrGalleryClone.GetComponent<VRVideoProperties>();
                         
-                        vrGalleryClone.transform.SetParent(gos.transform);
+                        vrGalleryClone.transform.SetParent(scroller.transform);
                         vrGalleryClone.transform.localScale = new Vector3(1, 1, 1);
                         // x counts only VR events, so the nth VR photo goes to slot n whatever its
                         // place in the full photo list.
                         vrGalleryClone.transform.localPosition = new Vector3(xPos[x], 0, 0);
 
                         // int.Parse throws on a vrGalleryImage value that is not a whole number.
-                        vrScript.SetupVRIcon(child.title, int.Parse(child.vrGalleryImage), child.videoURL, child.vrFileSize);
+                        vrScript.SetupVRIcon(photo.title, int.Parse(photo.vrGalleryImage), photo.videoURL, photo.vrFileSize);
                         vrScript.IsActive(vrVideoUnlocked[x]);
 
                         x++;
