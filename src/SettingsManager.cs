@@ -82,7 +82,7 @@ public class SettingsManager : MonoBehaviour {
         //if hte above needs to fail then open the settings canvas
         else if (!GameObject.FindGameObjectWithTag("Settings"))
         {
-            GameObject settingsCanvas = Instantiate(Resources.Load("Prefabs/UI/Settings/SettingsCanvas"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+            GameObject settingsCanvas = Instantiate(Resources.Load("Prefabs/UI/Settings/SettingsCanvas"), Vector3.zero, Quaternion.identity) as GameObject;
 
             // Each new canvas sets its own windows for the current scene.
             settingsCanvas.GetComponent<SettingsManager>().Init();

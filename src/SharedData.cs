@@ -565,7 +565,7 @@ public class SharedData : MonoBehaviour
         for (int photos = 0; photos != timelineLength; photos++)
         {
             // Create photo in scene view, set its parent to the timeline container & store the collected data
-            GameObject timelinePhotoTemp = Instantiate(Resources.Load("Prefabs/UI/Timeline/Img_Photo_Placeholder_Alt"), new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+            GameObject timelinePhotoTemp = Instantiate(Resources.Load("Prefabs/UI/Timeline/Img_Photo_Placeholder_Alt"), Vector3.zero, Quaternion.identity) as GameObject;
             // The prefab is expected to carry PhotoProperties. Its position is set later by
             // AssignActiveValues from the XML xPos.
             PhotoProperties timelinePhotoProperties = timelinePhotoTemp.GetComponent<PhotoProperties>();
