@@ -64,7 +64,6 @@ public class ChoiceScript : MonoBehaviour {
     {
         LoadPhotoXMLData userPhotoProperties = LoadPhotoXMLData.Load();
 
-        int itemNumber = 0;
         foreach (Photo photoClass in userPhotoProperties.photoProperties)
         {                      
             // Only the first match is used, so duplicate timeline names after it are ignored.

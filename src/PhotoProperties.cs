@@ -465,12 +465,10 @@ public class PhotoProperties : MonoBehaviour {
     /// </summary>
     public void AssignPhotoValues(string photoName, bool isVRActive, bool isButterflyEffect, Sprite photoImage,string vrEventText, string eventText, string likesCount, string username, string fileSize, string butterflyPhoto)
     {
-        QuestionController questionController = this.gameObject.GetComponentInParent<QuestionController>();
         LoadPhotoXMLData userPhotoProperties = LoadPhotoXMLData.Load();
 
         isVREvent = isVRActive;
         timelinePhoto.sprite = photoImage;
-        string randomMessageNumber = string.Empty;
 
         foreach (Photo photoClass in userPhotoProperties.photoProperties)
         {
@@ -511,7 +509,7 @@ public class PhotoProperties : MonoBehaviour {
                 newUsername = this.photoClass.username;
                 this.photoClass = photoClass;
                 photoDesciptionText.text = this.photoClass.photoText;
-                likesText.text = this.photoClass.likesNumber.ToString();
+                likesText.text = this.photoClass.likesNumber;
                 profileUsername.text = this.photoClass.username;          
                 vrFileSize = fileSize;
                 photoPropertiesToChangeTo = butterflyPhoto;

@@ -184,7 +184,7 @@ public class QuestionController : MonoBehaviour
             //Setup chat log
             chatLogLibary.SetActive(true);
             // chatLogIndexNumber must be a valid index into chatLogs, or this throws.
-            chatLogs[(photoProperties.chatLogIndexNumber)].SetActive(true);
+            chatLogs[photoProperties.chatLogIndexNumber].SetActive(true);
 
             //Fade chat log
             chatLogLibary.GetComponent<CanvasGroup>().alpha = 0;
@@ -365,7 +365,7 @@ public class QuestionController : MonoBehaviour
     {
         //Track Previous Scene
         Scene scene = SceneManager.GetActiveScene();
-        string sceneName = (scene.name).ToString();
+        string sceneName = scene.name;
 
         string vrVideoFilepath = photoPlacementOne.GetComponent<PhotoProperties>().vrFileName;
         if(File.Exists(Application.persistentDataPath + "/SavedData/" + vrVideoFilepath + "_1440.mp4"))
